@@ -25,6 +25,8 @@ namespace BE.Camera.Base
         {
             _listener = new TcpListener(new IPEndPoint(IPAddress.Parse("127.0.0.1"), port));
             Thread th = new Thread(Listen);
+            // The listener never returns, so it must not keep the process alive.
+            th.IsBackground = true;
             th.Start();
         }
         public void Listen()
