@@ -6,7 +6,7 @@ namespace BE.Camera.Tests
 {
     public class SocketTests
     {
-        public static SocketClient Connect(int port, BlockingCollection<string> received)
+        static SocketClient Connect(int port, BlockingCollection<string> received)
         {
             SocketClient client = new SocketClient();
             client.OnServerMsgEvent += msg => received.Add(msg);
@@ -18,7 +18,7 @@ namespace BE.Camera.Tests
             return client;
         }
 
-        public static string Next(BlockingCollection<string> received)
+        static string Next(BlockingCollection<string> received)
         {
             string msg;
             Assert.True(received.TryTake(out msg, 5000), "nothing received");
