@@ -34,6 +34,7 @@ namespace BE.Camera.Base
             }
             catch (Exception ex)
             {
+                _socketClient.Close();
                 return false;
             }
         }
@@ -82,7 +83,8 @@ namespace BE.Camera.Base
                 }
                 catch (Exception ex)
                 {
-
+                    // A reset or closed connection throws on every pass, so the reader stops here.
+                    break;
                 }
             }
         }
