@@ -37,9 +37,21 @@ namespace BE.Camera.Base
                 //获取一个连接到服务端的客户端实例
                 TcpClient remoteClient = _listener.AcceptTcpClient();
                 //发送数据到客户端
-                SendWelcome(remoteClient);
+                try
+                {
+                    SendWelcome(remoteClient);
+                }
+                catch (Exception ex)
+                {
+                    // A client gone before its welcome is dropped, and the listener goes on.
+                    remoteClient.Close();
+                    continue;
+                }
                 //将当前连接到服务端的放到List
-                _lstClient.Add(remoteClient);
+                lock (_lstClient)
+                {
+                    _lstClient.Add(remoteClient);
+                }
                 //开启一个线程 用来接收数据
                 ParameterizedThreadStart pts = new ParameterizedThreadStart(ReadData);
                 Thread th = new Thread(pts);
@@ -58,8 +70,8 @@ namespace BE.Camera.Base
                 try
                 {
                     int count = stream.Read(inStream, 0, 1024);//读取数据
-                    // Zero means the client closed the connection; this thread then ends while the
-                    // client stays in the list.
+                    // Zero means the client closed the connection; this thread then ends and the
+                    // client leaves the list.
                     if (count == 0)
                     {
                         break;
@@ -76,6 +88,11 @@ namespace BE.Camera.Base
                     break;
                 }
             }
+            lock (_lstClient)
+            {
+                _lstClient.Remove(remoteClient);
+            }
+            remoteClient.Close();
         }
         /// <summary>
         /// Sends msg to every connected client; a failure on one client is ignored and the rest
@@ -83,20 +100,23 @@ namespace BE.Camera.Base
         /// </summary>
         public void SendData(string ip, string msg)
         {
-            foreach (var item in this._lstClient)
+            lock (_lstClient)
             {
-                try
+                foreach (var item in this._lstClient)
                 {
-                    if (item.Connected)
+                    try
                     {
-                        NetworkStream stream = item.GetStream();//获取用于通信的流
-                        byte[] data = Encoding.UTF8.GetBytes(msg);
-                        stream.Write(data, 0, data.Length);
+                        if (item.Connected)
+                        {
+                            NetworkStream stream = item.GetStream();//获取用于通信的流
+                            byte[] data = Encoding.UTF8.GetBytes(msg);
+                            stream.Write(data, 0, data.Length);
+                        }
                     }
-                }
-                catch (Exception ex)
-                {
+                    catch (Exception ex)
+                    {
 
+                    }
                 }
             }
         }
