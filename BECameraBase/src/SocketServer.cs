@@ -69,7 +69,7 @@ namespace BE.Camera.Base
             {
                 try
                 {
-                    int count = stream.Read(inStream, 0, 1024);//读取数据
+                    int count = stream.Read(inStream, 0, inStream.Length);//读取数据
                     // Zero means the client closed the connection; this thread then ends and the
                     // client leaves the list.
                     if (count == 0)
