@@ -64,19 +64,19 @@ namespace BE.Camera.Base
             NetworkStream stream = remoteClient.GetStream();
             // The buffer is reused across reads; each read decodes only the count bytes just
             // received, so one event carries at most 1024 bytes.
-            byte[] inStream = new byte[1024];
+            byte[] buffer = new byte[1024];
             while (true)
             {
                 try
                 {
-                    int count = stream.Read(inStream, 0, inStream.Length);//读取数据
+                    int count = stream.Read(buffer, 0, buffer.Length);//读取数据
                     // Zero means the client closed the connection; this thread then ends and the
                     // client leaves the list.
                     if (count == 0)
                     {
                         break;
                     }
-                    string content = Encoding.UTF8.GetString(inStream, 0, count);
+                    string content = Encoding.UTF8.GetString(buffer, 0, count);
                     Console.WriteLine("server recieve:" + content);
                     if (OnClientMsgEvent != null)
                     {
